@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+
+namespace ZenleTia.To.Models.Request
+{
+    /// <summary>
+    /// Updates a person within an exhibition; Properties lists the fields the update covers.
+    /// </summary>
+    public class UpdateIndividualToExpoReq
+    {
+        public string ExpoId { get; set; }
+
+        public IndividualReq Individual { get; set; }
+
+        public bool IsArtist { get; set; }
+
+        public bool IsCurator { get; set; }
+        public List<string> Properties { get; set; }
+    }
+}
