@@ -80,7 +80,7 @@ namespace ZenleTia.Mobile.Pages
 
 		void OnDoneClick(object sender, EventArgs e)
 		{
-			this.ViewModel.Done.Execute(null);
+			this.ViewModel.Done.Execute().Subscribe(_ => { }, ex => { });
 		}
 
 		/// <summary>
@@ -89,7 +89,7 @@ namespace ZenleTia.Mobile.Pages
 		/// </summary>
 		protected override bool OnBackButtonPressed()
 		{
-			this.ViewModel.Cancel.Execute(null);
+			this.ViewModel.Cancel.Execute().Subscribe(_ => { }, ex => { });
 			return base.OnBackButtonPressed();
 		}
 	}

@@ -6,12 +6,10 @@ using ReactiveUI;
 using Plugin.Media;
 using Xamarin.Forms;
 using ZenleTia.Mobile.Helpers;
-using ZenleTia.Mobile.CustomControls.Post;
-using ZenleTia.Mobile.CustomControls;
 
 namespace ZenleTia.Mobile.Pages
 {
-    public partial class CameraPage : ContentPage, IViewFor<CameraViewModel>, IActivatable
+    public partial class CameraPage : ContentPage, IViewFor<CameraViewModel>, IActivatableView
     {
         public static readonly BindableProperty ViewModelProperty =
             BindableProperty.Create(nameof(ViewModel), typeof(CameraViewModel), typeof(CameraPage), null, BindingMode.OneWayToSource);

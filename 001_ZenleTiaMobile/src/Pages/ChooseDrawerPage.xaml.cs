@@ -15,7 +15,6 @@ using ZenleTia.To.Models.Response;
 
 using ReactiveUI;
 using System.Threading.Tasks;
-using ZenleTia.Mobile.Extensions;
 using FormsPlugin.Iconize;
 
 #endregion
@@ -79,7 +78,7 @@ namespace ZenleTia.Mobile.Pages
             // list shows the new drawer, and the flag is cleared so it runs only once.
             if (_launchSearch)
             {
-                ViewModel.Search.Execute(null);
+                ViewModel.Search.Execute().Subscribe(_ => { }, ex => { });
                 _launchSearch = false;
             }
         }
@@ -87,7 +86,7 @@ namespace ZenleTia.Mobile.Pages
         public void SetupBindings()
         {
             this.OneWayBind(ViewModel, vm => vm.SearchResults, v => v.Drawers.ItemsSource);
-            this.OneWayBind(ViewModel, vm => vm.SearchQuery, v => v.SearchText.Text);
+            this.Bind(ViewModel, vm => vm.SearchQuery, v => v.SearchText.Text);
 
             this.Bind(ViewModel, vm => vm.DrawerSelected, v => v.Drawers.SelectedItem);
 
@@ -100,7 +99,7 @@ namespace ZenleTia.Mobile.Pages
             this.Bind(ViewModel, vm => vm.ShowRecentSelected, v => v.DoneButton.IsVisible);
 
             Drawers.RefreshCommand = new Command(() => 
-                ViewModel.RefreshSearch.Execute(null)
+                ViewModel.RefreshSearch.Execute().Subscribe(_ => { }, ex => { })
             );
 
         }

@@ -9,7 +9,7 @@ using Permissions = Plugin.Permissions.CrossPermissions;
 
 namespace ZenleTia.Mobile.Pages
 {
-    public partial class LoginPage : ContentPage, IViewFor<LoginViewModel>, IActivatable
+    public partial class LoginPage : ContentPage, IViewFor<LoginViewModel>, IActivatableView
     {
         private bool _isLoading;
         private Func<Task> _loginWithProvider;

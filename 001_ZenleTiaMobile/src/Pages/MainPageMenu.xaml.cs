@@ -7,7 +7,7 @@ using ZenleTia.Mobile.ViewModels;
 
 namespace ZenleTia.Mobile.Pages
 {
-	public partial class MainPageMenu : ContentPage, IViewFor<MainPageMenuViewModel>, IActivatable
+	public partial class MainPageMenu : ContentPage, IViewFor<MainPageMenuViewModel>, IActivatableView
 	{
 		MasterDetailPage _rootPage;
 

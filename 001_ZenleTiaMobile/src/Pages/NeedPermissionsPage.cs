@@ -1,5 +1,4 @@
 using System;
-using ZenleTia.To.Managers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

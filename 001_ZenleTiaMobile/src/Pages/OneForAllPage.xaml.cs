@@ -12,7 +12,7 @@ using DLToolkit.Forms.Controls;
 namespace ZenleTia.Mobile.Pages
 {
     
-    public partial class OneForAllPage : ContentPage, IViewFor<OneForAllViewModel>, IActivatable
+    public partial class OneForAllPage : ContentPage, IViewFor<OneForAllViewModel>, IActivatableView
     {
         private bool _isInitialized = default(bool);
 
@@ -135,7 +135,7 @@ namespace ZenleTia.Mobile.Pages
                     // never overlap.
                     if (!ViewModel.IsLoading)
                     {
-                        ViewModel.RefreshSearch.Execute(null);
+                        ViewModel.RefreshSearch.Execute().Subscribe(_ => { }, ex => { });
                     }
                 });
         }

@@ -11,7 +11,7 @@ using ZenleTia.Mobile.ViewModels;
 
 namespace ZenleTia.Mobile.Pages
 {
-    public partial class RecentPage : ContentPage, IViewFor<RecentViewModel>, IActivatable
+    public partial class RecentPage : ContentPage, IViewFor<RecentViewModel>, IActivatableView
     {
         bool _isInitialized;
 
@@ -66,7 +66,7 @@ namespace ZenleTia.Mobile.Pages
                 vm => vm.RecentSelected,
                 v => v.Recent.SelectedItem); 
 
-            Recent.RefreshCommand = new Command(() => ViewModel.RefreshSearch.Execute(null));
+            Recent.RefreshCommand = new Command(() => ViewModel.RefreshSearch.Execute().Subscribe(_ => { }, ex => { }));
         }
 
         private void SetupRxBindings()

@@ -59,7 +59,7 @@ namespace ZenleTia.Mobile.Services
         }
       
         public async Task<string> GetLoginTokenAsync(string login, string password) {
-            var urlPath = string.Format("{0}/{1}/login", "https://api.example/v1.0", "auth");
+            var urlPath = string.Format("{0}/{1}/login", AppSettingsService.Instance.EndpointHost, "auth");
 
             var req = new LoginReq()
             {
@@ -74,7 +74,7 @@ namespace ZenleTia.Mobile.Services
                       
         public async Task<string> GetProviderLoginTokenAsync(UserInformation userInformation, string provider) {
 
-            var urlPath = string.Format("{0}/{1}/login/{2}", "https://api.example/v1.0", "auth", provider);
+            var urlPath = string.Format("{0}/{1}/login/{2}", AppSettingsService.Instance.EndpointHost, "auth", provider);
 
             var tokenResult = await HttpUtility.PostAsync<TokenResponse>(urlPath, userInformation);
 
@@ -83,7 +83,7 @@ namespace ZenleTia.Mobile.Services
 
         public async Task LoginWithFacebookAsync(JObject obj) {
 
-            GenderType gender = GenderType.None;
+            GenderType gender = GenderType.Unknown;
 
             if (((string)obj["gender"]) == "male") {
                 gender = GenderType.Male;
@@ -106,7 +106,7 @@ namespace ZenleTia.Mobile.Services
         }
 
         public async Task LoginWithGoogleAsync(JObject obj) {
-            GenderType gender = GenderType.None;
+            GenderType gender = GenderType.Unknown;
 
             if (((string)obj["gender"]) == "male") {
                 gender = GenderType.Male;

@@ -18,7 +18,7 @@ namespace ZenleTia.Mobile.Services
             // calls it, not once here.
             Client = new HttpClient(new AuthenticatedHttpClientHandler(GetToken))
             {
-                BaseAddress = new Uri($"https://service.example/v1.0/{segment}"),
+                BaseAddress = new Uri($"{AppSettingsService.Instance.EndpointHost}/{segment}"),
             };
 
             _className = GetType().Name;

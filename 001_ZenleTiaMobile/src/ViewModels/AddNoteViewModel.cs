@@ -38,7 +38,7 @@ namespace ZenleTia.Mobile.ViewModels
 
         public void SetupDoneCommand()
         {
-            Done = ReactiveCommand.CreateAsyncTask(async _ =>
+            Done = ReactiveCommand.CreateFromTask(async _ =>
             {
                 // A photo value not starting with "http" is treated as an image key and matched
                 // against the 64x64 entry in Images; if none matches, Photo ends up null.
@@ -89,7 +89,7 @@ namespace ZenleTia.Mobile.ViewModels
 
         public void SetupCancelCommand()
         {
-            Cancel = ReactiveCommand.CreateAsyncTask(_ =>
+            Cancel = ReactiveCommand.CreateFromTask(_ =>
             {
                 // Skipping sends the same message with an empty comment and no stream, so the
                 // receiver uploads from FilePath alone.
@@ -115,8 +115,8 @@ namespace ZenleTia.Mobile.ViewModels
             });
         }
 
-        public ReactiveCommand<Boolean> Done { get; protected set; }
-        public ReactiveCommand<Boolean> Cancel { get; protected set; }
+        public ReactiveCommand<Unit, Boolean> Done { get; protected set; }
+        public ReactiveCommand<Unit, Boolean> Cancel { get; protected set; }
 
         public string FilePath
         {

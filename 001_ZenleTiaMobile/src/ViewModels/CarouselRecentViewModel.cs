@@ -32,12 +32,12 @@ namespace ZenleTia.Mobile.ViewModels
             
             SetupGetCommentsCommand();
             // Loading starts in the constructor, so Selected must be set before this line.
-            GetComments.Execute(null);
+            GetComments.Execute().Subscribe(_ => { }, ex => { });
 
         }
 
         public ObservableCollection<RecentCellViewModel> Recent { get; protected set; }
-        public ReactiveCommand<List<CommentView>> GetComments { get; set; }
+        public ReactiveCommand<Unit, List<CommentView>> GetComments { get; set; }
         public RecentCellViewModel Selected { get; set; }
         public bool IsLoading { get { return _isLoading.Value; } }
         public ObservableCollection<CommentViewModel> Comments { get; protected set; } = new ObservableCollection<CommentViewModel>();
@@ -49,7 +49,7 @@ namespace ZenleTia.Mobile.ViewModels
 
         void SetupGetCommentsCommand()
         {
-            GetComments = ReactiveCommand.CreateAsyncObservable(_ =>
+            GetComments = ReactiveCommand.CreateFromObservable<Unit, List<CommentView>>(_ =>
             {
                 // Always fetches comments for the item selected when the command runs.
                 return DrawerService.Instance.GetItemComments(Selected.Id, false);

@@ -102,7 +102,7 @@ namespace ZenleTia.Mobile.ViewModels
 
                 // Starts only after ShowRecentSelected is set, so the refreshed results leave out
                 // the recent drawer when there is one.
-                RefreshSearch.Execute(null);
+                RefreshSearch.Execute().Subscribe(_ => { }, ex => { });
             });
         }
 
@@ -125,13 +125,13 @@ namespace ZenleTia.Mobile.ViewModels
             
         }
 
-        public ReactiveCommand<bool> Done { get; protected set; }
+        public ReactiveCommand<Unit, bool> Done { get; protected set; }
 
         private void SetupDoneCommand()
         {
             // Copies the cached recent drawer into RecentDrawer, which feeds the RecentDrawer
             // pipeline. When there is no cached drawer the value is null, so nothing happens.
-            Done = ReactiveCommand.CreateAsyncTask(async x =>
+            Done = ReactiveCommand.CreateFromTask(async x =>
             {
                 RecentDrawer = _recentDrawerCached;
                 return await Task.FromResult(true);
@@ -144,7 +144,7 @@ namespace ZenleTia.Mobile.ViewModels
 
         #region " Search and RefreshSearch "
 
-        public ReactiveCommand<List<DrawerView>> Search { get; protected set; }
+        public ReactiveCommand<string, List<DrawerView>> Search { get; protected set; }
 
         private IObservable<List<DrawerView>> Search_OnExecuteAsync(object e)
         {
@@ -169,10 +169,10 @@ namespace ZenleTia.Mobile.ViewModels
 
         private static void Search_OnExecuteFailure(Exception ex)
         {
-            UserError.Throw("Potential Network Connectivity Error", ex);
+            UserDialogHelper.ShowError("Potential Network Connectivity Error");
         }
 
-        public ReactiveCommand<List<DrawerView>> RefreshSearch { get; protected set; }
+        public ReactiveCommand<object, List<DrawerView>> RefreshSearch { get; protected set; }
 
         /// <summary>
         /// Builds the upload task from the drawer most recently written to the cache, not from the
@@ -234,13 +234,13 @@ namespace ZenleTia.Mobile.ViewModels
 
         private static void RefreshSearch_OnExecuteFailure(Exception ex)
         {
-            UserError.Throw("Potential Network Connectivity Error", ex);
+            UserDialogHelper.ShowError("Potential Network Connectivity Error");
         }
 
         #endregion
 
 
-        public ReactiveCommand<UploadTaskView> Upload { get; protected set; }
+        public ReactiveCommand<Task, UploadTaskView> Upload { get; protected set; }
 
 
         DrawerView _drawerSelected;

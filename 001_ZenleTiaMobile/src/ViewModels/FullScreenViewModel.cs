@@ -2,7 +2,6 @@ using System;
 using ReactiveUI;
 using ZenleTia.Mobile;
 using Plugin.Settings;
-using ZenleTia.Mobile.Graphql;
 using Xamarin.Forms;
 using System.Collections.Generic;
 using System.Reactive.Linq;

@@ -1,4 +1,5 @@
 using System;
+using System.Reactive;
 using System.Reactive.Linq;
 using Akavache;
 using Humanizer;
@@ -39,7 +40,7 @@ namespace ZenleTia.Mobile.ViewModels
 
             // The loading dialog is hidden only after the token request and the redirect finish,
             // so the main screen opens only after the dialog is gone.
-            Login = ReactiveCommand.CreateAsyncTask(_canExecuteLogin, async _ =>
+            Login = ReactiveCommand.CreateFromTask(async _ =>
             {
                 bool ret = false;
                 UserDialogHelper.ShowLoading(ZenleTiaResources.SigningIn);
@@ -64,20 +65,20 @@ namespace ZenleTia.Mobile.ViewModels
                     UserDialogHelper.ShowError(ZenleTiaResources.LoginError);
 
                 return ret;
-            });
+            }, _canExecuteLogin);
 
             // IsLoading follows the command's executing state, so it is true from the start of the
             // request until the dialog is hidden.
-            Login.IsExecuting.ToProperty(this, x => x.IsLoading, out _isLoading, false).ThrownExceptions.Subscribe(ex =>
+            Login.IsExecuting.ToProperty(this, x => x.IsLoading, out _isLoading, initialValue: false).ThrownExceptions.Subscribe(ex =>
             {
             });
 
             // IsValidLogin holds the last result of Login and starts as false before any attempt.
-            Login.ToProperty(this, x => x.IsValidLogin, out _isValidLogin, false).ThrownExceptions.Subscribe(ex =>
+            Login.ToProperty(this, x => x.IsValidLogin, out _isValidLogin, initialValue: false).ThrownExceptions.Subscribe(ex =>
             {
             });
 
-            _canExecuteLogin.ToProperty(this, x => x.CanLogin, out _canLogin, false).ThrownExceptions.Subscribe(ex =>
+            _canExecuteLogin.ToProperty(this, x => x.CanLogin, out _canLogin, initialValue: false).ThrownExceptions.Subscribe(ex =>
             {
             });
 
@@ -91,7 +92,7 @@ namespace ZenleTia.Mobile.ViewModels
         void SetupFacebookLoginCommand()
         {
             // Replaces the main page with the Facebook sign-in page and always reports true.
-            FacebookLogin = ReactiveCommand.CreateAsyncTask(async _ =>
+            FacebookLogin = ReactiveCommand.CreateFromTask(async _ =>
             {
                 App.Instance.SetMainPage(new LoginFacebookPage());
                 return true;
@@ -104,7 +105,7 @@ namespace ZenleTia.Mobile.ViewModels
 
         void SetupGoogleLoginCommand()
         {
-            GoogleLogin = ReactiveCommand.CreateAsyncTask(async _=>
+            GoogleLogin = ReactiveCommand.CreateFromTask(async _=>
             {
                 App.Instance.SetMainPage(new LoginGooglePage());
                 return true;
@@ -115,11 +116,11 @@ namespace ZenleTia.Mobile.ViewModels
             });
         }
 
-        public ReactiveCommand<bool> Login { get; protected set; }
+        public ReactiveCommand<Unit, bool> Login { get; protected set; }
 
-        public ReactiveCommand<bool> FacebookLogin { get; protected set; }
+        public ReactiveCommand<Unit, bool> FacebookLogin { get; protected set; }
 
-        public ReactiveCommand<bool> GoogleLogin { get; protected set; }
+        public ReactiveCommand<Unit, bool> GoogleLogin { get; protected set; }
 
         public string Email
         {

@@ -5,6 +5,7 @@ using ReactiveUI;
 using ZenleTia.To.Models.Request;
 using ZenleTia.To.Models.Response;
 using Xamarin.Forms;
+using System.Reactive;
 using System.Reactive.Linq;
 using ZenleTia.Mobile.Pages;
 using ZenleTia.Mobile.Services;
@@ -88,7 +89,7 @@ namespace ZenleTia.Mobile.ViewModels
 
         void SetupLogoutCommand()
         {
-            Logout = ReactiveCommand.CreateAsyncTask(_ =>
+            Logout = ReactiveCommand.CreateFromTask(_ =>
             {
                 AccountService.Instance.Logout();
                 return Task.FromResult(true);
@@ -103,7 +104,7 @@ namespace ZenleTia.Mobile.ViewModels
             });
         }
 
-		public ReactiveCommand<bool> Logout { get; protected set; }
+		public ReactiveCommand<Unit, bool> Logout { get; protected set; }
 
 		public string UserName
 		{

@@ -45,7 +45,7 @@ namespace ZenleTia.Mobile.ViewModels
 			// Another part of the app can ask for the list to be reloaded from its first page.
 			MessagingCenter.Subscribe<ZenleTiaMessagesKey.RefreshRecentList> (this, ZenleTiaMessagesKey.RefreshRecentListKey, (obj) => 
 			{
-				RefreshSearch.Execute(null);
+				RefreshSearch.Execute().Subscribe(_ => { }, ex => { });
 			});
 
 			// A transcoded video already has a thumbnail, so it is fetched again with force to
@@ -114,13 +114,13 @@ namespace ZenleTia.Mobile.ViewModels
 			}
 
 			// Search must run after the setup above, because the command does not exist before it.
-			Search.Execute(null);
+			Search.Execute().Subscribe(_ => { }, ex => { });
 		}
 
 		void SetupPickGalleryCommand ()
 		{
 			// Observable.Return(true) makes the command always executable.
-			PickGallery = ReactiveCommand.CreateAsyncTask (Observable.Return (true), async arg => {
+			PickGallery = ReactiveCommand.CreateFromTask (async arg => {
 
 				if (CrossMedia.Current.IsPickPhotoSupported)
 				{
@@ -137,7 +137,7 @@ namespace ZenleTia.Mobile.ViewModels
 					_chooseDrawerPage.Init (path, MimeHelper.GetMimeType(path), stream, false);
 					await App.CurrentAsMasterDetailPage.Detail.Navigation.PushAsync (_chooseDrawerPage);
 				}
-			});
+			}, Observable.Return(true));
 
 			PickGallery.ThrownExceptions.Subscribe (ex => {
 			});
@@ -145,7 +145,7 @@ namespace ZenleTia.Mobile.ViewModels
 
 		void SetupPickVideoGalleryCommand ()
 		{
-			PickVideoGallery = ReactiveCommand.CreateAsyncTask (Observable.Return (true), async arg => {
+			PickVideoGallery = ReactiveCommand.CreateFromTask (async arg => {
 
 				if (CrossMedia.Current.IsPickVideoSupported)
 				{
@@ -160,7 +160,7 @@ namespace ZenleTia.Mobile.ViewModels
 					_chooseDrawerPage.Init (path, MimeHelper.GetMimeType(path), stream, true);
 					await App.CurrentAsMasterDetailPage.Detail.Navigation.PushAsync (_chooseDrawerPage);
 				}
-			});
+			}, Observable.Return(true));
 
 			PickVideoGallery.ThrownExceptions.Subscribe (ex => {
 			});
@@ -168,7 +168,7 @@ namespace ZenleTia.Mobile.ViewModels
 
 		void SetupTakeVideoCommand ()
 		{
-			TakeVideo = ReactiveCommand.CreateAsyncTask(Observable.Return(true), async arg =>
+			TakeVideo = ReactiveCommand.CreateFromTask(async arg =>
 			{
 				// On Android, there is a short wait before the media plugin is initialized.
 				if (Device.OS == TargetPlatform.Android)
@@ -203,7 +203,7 @@ namespace ZenleTia.Mobile.ViewModels
 					_chooseDrawerPage.Init (path, MimeHelper.GetMimeType(path), null, true);
 					await App.CurrentAsMasterDetailPage.Detail.Navigation.PushAsync (_chooseDrawerPage);
 				}
-			});
+			}, Observable.Return(true));
 
 			TakeVideo.ThrownExceptions.Subscribe (ex => {
 			});
@@ -211,7 +211,7 @@ namespace ZenleTia.Mobile.ViewModels
 
 		void SetupTakePhotoCommand ()
 		{
-			TakePhoto = ReactiveCommand.CreateAsyncTask(Observable.Return(true), async arg =>
+			TakePhoto = ReactiveCommand.CreateFromTask(async arg =>
 			{
 				if (Device.OS == TargetPlatform.Android)
 					await Task.Delay (100);
@@ -244,7 +244,7 @@ namespace ZenleTia.Mobile.ViewModels
 					_chooseDrawerPage.Init (path, "image/png", null, false);
 					await App.CurrentAsMasterDetailPage.Detail.Navigation.PushAsync (_chooseDrawerPage);
 				}
-			});
+			}, Observable.Return(true));
 
 			TakePhoto.ThrownExceptions.Subscribe (ex => {
 			});
@@ -252,7 +252,7 @@ namespace ZenleTia.Mobile.ViewModels
 
 		void SetupSearchCommand()
 		{
-			Search = ReactiveCommand.CreateAsyncTask(async _ =>
+			Search = ReactiveCommand.CreateFromTask(async _ =>
 			{
 				var uploadViews = await DrawerService.Instance.GetRecentUploads(Page, Take, false);
 
@@ -289,7 +289,7 @@ namespace ZenleTia.Mobile.ViewModels
 
 		void SetupRefreshSearchCommand()
 		{
-			RefreshSearch = ReactiveCommand.CreateAsyncTask(Observable.Return(true), async _ =>
+			RefreshSearch = ReactiveCommand.CreateFromTask(async _ =>
 			{				
 				Page = 1;
 				Take = TAKE_DEFAULT;
@@ -309,7 +309,7 @@ namespace ZenleTia.Mobile.ViewModels
 				}
 
 				return items;
-			});
+			}, Observable.Return(true));
 
 			RefreshSearch.Subscribe(recentCellViewModel =>
 			{
@@ -436,12 +436,12 @@ namespace ZenleTia.Mobile.ViewModels
 			await App.CurrentAsMasterDetailPage.Detail.Navigation.PushAsync(new CarouselItemsPage(products, RecentSelected));
 		}
 
-		public ReactiveCommand<List<RecentCellViewModel>> Search { get; protected set; }
-		public ReactiveCommand<List<RecentCellViewModel>> RefreshSearch { get; protected set; }
-		public ReactiveCommand<Unit> TakePhoto { get; protected set; }
-		public ReactiveCommand<Unit> TakeVideo { get; protected set; }
-		public ReactiveCommand<Unit> PickGallery { get; protected set; }
-		public ReactiveCommand<Unit> PickVideoGallery { get; protected set; }
+		public ReactiveCommand<Unit, List<RecentCellViewModel>> Search { get; protected set; }
+		public ReactiveCommand<Unit, List<RecentCellViewModel>> RefreshSearch { get; protected set; }
+		public ReactiveCommand<Unit, Unit> TakePhoto { get; protected set; }
+		public ReactiveCommand<Unit, Unit> TakeVideo { get; protected set; }
+		public ReactiveCommand<Unit, Unit> PickGallery { get; protected set; }
+		public ReactiveCommand<Unit, Unit> PickVideoGallery { get; protected set; }
 
 		public int Page {
 			get { return _page; }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Reactive;
 using System.Reactive.Linq;
 using Humanizer;
 using ReactiveUI;
@@ -82,12 +83,12 @@ namespace ZenleTia.Mobile.ViewModels
                 SetupRefreshSearchCommand();
                 _isInitialized = true;
             }
-            Search.Execute(null);
+            Search.Execute().Subscribe(_ => { }, ex => { });
         }
 
         void SetupSearchCommand()
         {
-            Search = ReactiveCommand.CreateAsyncObservable(
+            Search = ReactiveCommand.CreateFromObservable<Unit, List<RecentUploadView>>(
                 _ => DrawerService.Instance.GetRecentUploads(Page, Take, false));
             Search.Subscribe(
                 uploadViews =>
@@ -115,7 +116,7 @@ namespace ZenleTia.Mobile.ViewModels
 
         void SetupRefreshSearchCommand()
         {
-            RefreshSearch = ReactiveCommand.CreateAsyncObservable(
+            RefreshSearch = ReactiveCommand.CreateFromObservable<Unit, List<RecentUploadView>>(
                 _ =>
                 {
                     // Refresh always restarts at page 1 with 10 per page, and passes true so the
@@ -167,8 +168,8 @@ namespace ZenleTia.Mobile.ViewModels
             }).ToList();
         }
 
-        public ReactiveCommand<List<RecentUploadView>> Search { get; protected set; }
-        public ReactiveCommand<List<RecentUploadView>> RefreshSearch { get; protected set; }
+        public ReactiveCommand<Unit, List<RecentUploadView>> Search { get; protected set; }
+        public ReactiveCommand<Unit, List<RecentUploadView>> RefreshSearch { get; protected set; }
 
         public int Page
         {
