@@ -1,7 +1,7 @@
 // The phone stand-in: it does for the app what the Android platform project and the phone do,
 // and no more. It gives Xamarin.Forms its platform services (RuntimePlatform Android, a main
-// thread), sends Appearing to a page that becomes the main page or is pushed, answers alerts as
-// if their button were tapped, registers the platform's DependencyService services (the entry
+// thread), puts a page that becomes the main page or is pushed on the screen (IsPlatformEnabled,
+// Appearing), answers alerts as if their button were tapped, registers the platform's DependencyService services (the entry
 // popup, the video thumbnail, the provider sign-in), keeps the phone's storage in a folder, and
 // lets its user (a person at the console, or a test) read the screen, type and tap.
 using System;
@@ -52,6 +52,7 @@ namespace PhoneStandIn
             Directory.CreateDirectory(storage);
             Environment.SetEnvironmentVariable("PHONE_STORAGE", Path.GetFullPath(storage));
             Device.PlatformServices = new PlatformServices(Main);
+            Device.Info = new PhoneInfo();
             DependencyService.Register<ISystemResourcesProvider, SystemResources>();
             DependencyService.Register<IEntryPopupLoader, EntryPopupLoader>();
             DependencyService.Register<IGenerateThumbnailService, ThumbnailService>();
@@ -91,7 +92,11 @@ namespace PhoneStandIn
         static void Shown(Page page, string how)
         {
             Report($"page: {page.GetType().Name} ({how})");
-            Device.BeginInvokeOnMainThread(page.SendAppearing);
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                page.IsPlatformEnabled = true;
+                page.SendAppearing();
+            });
         }
 
         public static T OnMain<T>(Func<T> func)
@@ -162,7 +167,9 @@ namespace PhoneStandIn
 
         static string Text(Element element)
         {
-            return (element as Label)?.Text ?? (element as Button)?.Text ?? (element as InputView)?.Text ?? (element as SearchBar)?.Text;
+            var source = (element as Image)?.Source;
+            return (element as Label)?.Text ?? (element as Button)?.Text ?? (element as InputView)?.Text ?? (element as SearchBar)?.Text
+                ?? (source as UriImageSource)?.Uri.ToString() ?? (source as FileImageSource)?.File ?? (source == null ? null : source.GetType().Name);
         }
 
         static IEnumerable Items(ListView list)
@@ -369,7 +376,7 @@ namespace PhoneStandIn
         public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) { return 14; }
         public Color GetNamedColor(string name) { return Color.Default; }
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) { return new System.Net.Http.HttpClient().GetStreamAsync(uri, cancellationToken); }
-        public IIsolatedStorageFile GetUserStoreForApplication() { throw new NotSupportedException(); }
+        public IIsolatedStorageFile GetUserStoreForApplication() { return new Store(); }
         public void OpenUriAction(Uri uri) { Phone.Report($"open: {uri}"); }
         public void QuitApplication() { }
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) { return new SizeRequest(new Size(100, 40)); }
@@ -383,6 +390,29 @@ namespace PhoneStandIn
                     timer.Dispose();
             }), null, interval, interval);
         }
+    }
+
+    /// <summary>
+    /// The app's own files (Xamarin.Forms keeps its image cache there): the folder Store in the
+    /// phone's storage.
+    /// </summary>
+    class Store : IIsolatedStorageFile
+    {
+        static string Full(string path) { return Path.Combine(Phone.Storage, "Store", path); }
+
+        public Task CreateDirectoryAsync(string path) { Directory.CreateDirectory(Full(path)); return Task.CompletedTask; }
+        public Task<bool> GetDirectoryExistsAsync(string path) { return Task.FromResult(Directory.Exists(Full(path))); }
+        public Task<bool> GetFileExistsAsync(string path) { return Task.FromResult(File.Exists(Full(path))); }
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) { return Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path)))); }
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) { return OpenFileAsync(path, mode, access, FileShare.Read); }
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) { return Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share)); }
+    }
+
+    class PhoneInfo : DeviceInfo
+    {
+        public override Size PixelScreenSize { get { return new Size(1080, 1920); } }
+        public override Size ScaledScreenSize { get { return new Size(360, 640); } }
+        public override double ScalingFactor { get { return 3; } }
     }
 
     class PhoneTicker : Ticker

@@ -37,8 +37,10 @@ namespace PhoneStandIn
             Console.WriteLine($"phone: storage {Path.GetFullPath(storage)}, app endpoint {args[0]}");
             Phone.Launch(() => new App());
 
+            // Read apart from Console.In, whose lock would hold up what other threads write meanwhile.
+            var input = new StreamReader(Console.OpenStandardInput());
             string line;
-            while ((line = Console.ReadLine()) != null && line != "quit")
+            while ((line = input.ReadLine()) != null && line != "quit")
             {
                 var words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
                 if (words.Length == 0)

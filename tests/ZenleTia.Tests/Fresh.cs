@@ -1,10 +1,16 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Loader;
 using System.Threading.Tasks;
+using Microsoft.AspNetCore.Builder;
+using PhoneStandIn;
+using ServerStandIn;
 using Xunit;
+using ZenleTia.Mobile;
+using ZenleTia.Mobile.Services;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -13,19 +19,39 @@ namespace ZenleTia.Tests
     /// <summary>
     /// Runs a scenario as in a new process of the phone: the app, Xamarin.Forms, the stand-ins and
     /// their statics are loaded anew, in a load context of their own, with the phone's storage in
-    /// a new folder.
+    /// a new folder (or the one given, for a restart). The server stand-in listens for the whole
+    /// test run on a free port of 127.0.0.1.
     /// </summary>
     public static class Fresh
     {
-        public static Task Run(Func<Task> scenario)
+        static WebApplication _server;
+
+        public static Task Run(Func<Task> scenario, string storage = null)
         {
+            if (_server == null)
+            {
+                _server = Server.Build(new[] { "--urls", "http://127.0.0.1:0" });
+                _server.StartAsync().Wait();
+                Environment.SetEnvironmentVariable("ZENLETIA_ENDPOINT", _server.Urls.First() + "/v1.0");
+            }
+            Environment.SetEnvironmentVariable("PHONE_STORAGE", storage ?? Directory.CreateTempSubdirectory("phone").FullName);
+
             var context = new FreshContext();
             var copy = context.LoadFromAssemblyPath(typeof(Fresh).Assembly.Location);
             var method = copy.ManifestModule.ResolveMethod(scenario.Method.MetadataToken);
             var target = method.IsStatic ? null : method.DeclaringType.GetField("<>9").GetValue(null);
-            Environment.SetEnvironmentVariable("PHONE_STORAGE", Directory.CreateTempSubdirectory("phone").FullName);
             using (context.EnterContextualReflection())
                 return (Task)method.Invoke(target, null);
+        }
+
+        /// <summary>
+        /// Starts the phone, points the app at the server stand-in and launches the app.
+        /// </summary>
+        public static App Launch()
+        {
+            Phone.Start(Phone.Storage);
+            AppSettingsService.Instance.EndpointHost = Environment.GetEnvironmentVariable("ZENLETIA_ENDPOINT");
+            return Phone.Launch(() => new App());
         }
 
         /// <summary>
@@ -39,6 +65,11 @@ namespace ZenleTia.Tests
                 Assert.True(clock.Elapsed < TimeSpan.FromSeconds(20), $"Timed out waiting for {what}");
                 await Task.Delay(50);
             }
+        }
+
+        public static Task UntilShown<TPage>()
+        {
+            return Until(() => Phone.Screen is TPage, typeof(TPage).Name);
         }
 
         class FreshContext : AssemblyLoadContext

@@ -24,15 +24,13 @@ namespace ZenleTia.Tests
                 Email = "ana@example.org",
                 Impersonate = new ImpersonateView { Id = "7", Name = "Ana" }
             }));
-            Phone.Start(Environment.GetEnvironmentVariable("PHONE_STORAGE"));
-            return Phone.Launch(() => new App());
+            return Fresh.Launch();
         }
 
         [Fact]
         public Task WithNoSavedTokenTheAppOpensOnLoginPage() => Fresh.Run(async () =>
         {
-            Phone.Start(Environment.GetEnvironmentVariable("PHONE_STORAGE"));
-            var app = Phone.Launch(() => new App());
+            var app = Fresh.Launch();
 
             Assert.IsType<LoginPage>(app.MainPage);
         });
