@@ -74,16 +74,22 @@ namespace ZenleTia.Tests
         }
 
         [Fact]
-        public Task LoginIsDisabledWhileAFieldIsBlankAndAWrongPasswordShowsTheLoginError() => Fresh.Run(async () =>
+        public async Task LoginIsDisabledWhileAFieldIsBlankAndAWrongPasswordShowsTheLoginError()
         {
-            var email = NewEmail();
-            Fresh.Launch();
-            await SignIn(email);
-            Phone.OpenMenu();
-            Phone.Tap("Logout");
-            await Fresh.UntilShown<LoginPage>();
+            Environment.SetEnvironmentVariable("TEST_EMAIL", NewEmail());
+            await Fresh.Run(async () =>
+            {
+                Fresh.Launch();
+                await SignIn(Environment.GetEnvironmentVariable("TEST_EMAIL"));
+            });
 
-            Phone.Type("Email", email);
+            await Fresh.Run(LoginWithAWrongPassword);
+        }
+
+        static async Task LoginWithAWrongPassword()
+        {
+            Fresh.Launch();
+            Phone.Type("Email", Environment.GetEnvironmentVariable("TEST_EMAIL"));
             Assert.False(Phone.OnMain(() => Phone.Screen.FindByName<Button>("Login").IsEnabled));
             Phone.Type("Password", "  ");
             Assert.False(Phone.OnMain(() => Phone.Screen.FindByName<Button>("Login").IsEnabled));
@@ -96,7 +102,7 @@ namespace ZenleTia.Tests
             Assert.Equal("Something is not right", UserDialogs.Instance.LastError);
             Assert.Null(UserDialogs.Instance.Loading);
             Assert.IsType<LoginPage>(Phone.Screen);
-        });
+        }
 
         [Fact]
         public Task GrantedPermissionsLeaveLoginPageDeniedOnesShowNeedPermissionsPageUntilTryAgain() => Fresh.Run(async () =>
@@ -134,7 +140,7 @@ namespace ZenleTia.Tests
             await Fresh.UntilShown<LoginPage>();
             await Fresh.Until(() => CrossSettings.Current.GetValueOrDefault<string>("authenticationKey") == null, "the token removed");
             Assert.Equal(default(DateTime), CrossSettings.Current.GetValueOrDefault<DateTime>("tokenExpiration"));
-            Assert.Null(await ZenleTia.Mobile.Services.CacheService.GetObject<System.Collections.Generic.List<string>>("RecentIds"));
+            await Fresh.Until(() => CacheService.GetObject<System.Collections.Generic.List<string>>("RecentIds").Result == null, "the cache emptied");
         });
 
         [Fact]
