@@ -15,6 +15,7 @@ namespace Akavache
 {
     public static class BlobCache
     {
+        static readonly string Storage = Environment.GetEnvironmentVariable("PHONE_STORAGE") ?? "phone-storage";
         static IBlobCache _localMachine;
 
         public static string ApplicationName { get; set; } = "Akavache";
@@ -22,7 +23,7 @@ namespace Akavache
 
         public static IBlobCache LocalMachine
         {
-            get { return _localMachine ?? (_localMachine = new DiskBlobCache(Path.Combine(Environment.GetEnvironmentVariable("PHONE_STORAGE") ?? "phone-storage", ApplicationName))); }
+            get { return _localMachine ?? (_localMachine = new DiskBlobCache(Path.Combine(Storage, ApplicationName))); }
         }
 
         /// <summary>

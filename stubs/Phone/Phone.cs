@@ -1,9 +1,10 @@
 // The phone stand-in: it does for the app what the Android platform project and the phone do,
 // and no more. It gives Xamarin.Forms its platform services (RuntimePlatform Android, a main
-// thread), puts a page that becomes the main page or is pushed on the screen (IsPlatformEnabled,
-// Appearing), answers alerts as if their button were tapped, registers the platform's DependencyService services (the entry
-// popup, the video thumbnail, the provider sign-in), keeps the phone's storage in a folder, and
-// lets its user (a person at the console, or a test) read the screen, type and tap.
+// thread, which is ReactiveUI's main thread too), puts a page that becomes the main page or is
+// pushed on the screen (IsPlatformEnabled, Appearing), answers alerts as if their button were
+// tapped, registers the platform's DependencyService services (the entry popup, the video
+// thumbnail, the provider sign-in), keeps the phone's storage in a folder, and lets its user (a
+// person at the console, or a test) read the screen, type and tap.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -38,10 +39,7 @@ namespace PhoneStandIn
         /// </summary>
         public static Action<string> Report { get; set; } = Console.WriteLine;
 
-        public static string Storage
-        {
-            get { return Environment.GetEnvironmentVariable("PHONE_STORAGE"); }
-        }
+        public static string Storage { get; private set; }
 
         /// <summary>
         /// Starts the phone with its storage in the folder given: the platform services, the
@@ -49,10 +47,11 @@ namespace PhoneStandIn
         /// </summary>
         public static void Start(string storage)
         {
-            Directory.CreateDirectory(storage);
-            Environment.SetEnvironmentVariable("PHONE_STORAGE", Path.GetFullPath(storage));
+            Storage = Directory.CreateDirectory(storage).FullName;
+            Environment.SetEnvironmentVariable("PHONE_STORAGE", Storage);
             Device.PlatformServices = new PlatformServices(Main);
             Device.Info = new PhoneInfo();
+            ReactiveUI.RxApp.MainThreadScheduler = new System.Reactive.Concurrency.SynchronizationContextScheduler(Main);
             DependencyService.Register<ISystemResourcesProvider, SystemResources>();
             DependencyService.Register<IEntryPopupLoader, EntryPopupLoader>();
             DependencyService.Register<IGenerateThumbnailService, ThumbnailService>();
@@ -79,11 +78,6 @@ namespace PhoneStandIn
                     if (e.PropertyName == nameof(Application.MainPage))
                         Shown(app.MainPage, "main page");
                 };
-                app.DescendantAdded += (sender, e) =>
-                {
-                    if (e.Element is NavigationPage navigation)
-                        navigation.Pushed += (s, pushed) => Shown(pushed.Page, "pushed");
-                };
                 Shown(app.MainPage, "main page");
                 return app;
             });
@@ -91,12 +85,31 @@ namespace PhoneStandIn
 
         static void Shown(Page page, string how)
         {
+            Watch(page);
             Report($"page: {page.GetType().Name} ({how})");
             Device.BeginInvokeOnMainThread(() =>
             {
                 page.IsPlatformEnabled = true;
                 page.SendAppearing();
             });
+        }
+
+        /// <summary>
+        /// Follows the pages that the page pushes, and a main page's detail as it changes.
+        /// </summary>
+        static void Watch(Page page)
+        {
+            if (page is NavigationPage navigation)
+                navigation.Pushed += (sender, e) => Shown(e.Page, "pushed");
+            if (page is MasterDetailPage master)
+            {
+                Watch(master.Detail);
+                master.PropertyChanged += (sender, e) =>
+                {
+                    if (e.PropertyName == nameof(MasterDetailPage.Detail))
+                        Watch(master.Detail);
+                };
+            }
         }
 
         public static T OnMain<T>(Func<T> func)
@@ -159,7 +172,7 @@ namespace PhoneStandIn
         static object Find(string name)
         {
             var screen = Screen;
-            return screen.FindByName(name) ?? Elements(screen).FirstOrDefault(e => e.StyleId == name || Text(e) == name)
+            return (NameScope.GetNameScope(screen) == null ? null : screen.FindByName(name)) ?? Elements(screen).FirstOrDefault(e => e.StyleId == name || Text(e) == name)
                 ?? (object)screen.ToolbarItems.FirstOrDefault(t => t.Text == name)
                 ?? Elements(screen).OfType<ListView>().SelectMany(list => Items(list).Cast<object>()).FirstOrDefault(item => Describe(item).Contains(name))
                 ?? throw new InvalidOperationException($"Nothing named or showing \"{name}\" on {screen.GetType().Name}");
@@ -182,7 +195,7 @@ namespace PhoneStandIn
         /// </summary>
         public static string Describe(object item)
         {
-            var texts = new[] { "Title", "Name", "DrawerName", "Description", "Stats", "Username", "Message" }
+            var texts = new[] { "Title", "Name", "DrawerName", "Description", "Stats", "Username", "Message", "Image" }
                 .Select(name => item.GetType().GetProperty(name)?.GetValue(item) as string)
                 .Where(text => !string.IsNullOrEmpty(text));
             return string.Join(" | ", texts);

@@ -77,10 +77,7 @@ namespace Plugin.Media
         static readonly string[] PictureTypes = { ".png", ".jpg", ".jpeg" };
         static readonly string[] VideoTypes = { ".mp4", ".mov" };
 
-        static string Storage
-        {
-            get { return Path.GetFullPath(Environment.GetEnvironmentVariable("PHONE_STORAGE") ?? "phone-storage"); }
-        }
+        static readonly string Storage = Path.GetFullPath(Environment.GetEnvironmentVariable("PHONE_STORAGE") ?? "phone-storage");
 
         public static string GalleryFolder
         {

@@ -17,10 +17,7 @@ namespace Plugin.Settings
     {
         readonly object _gate = new object();
 
-        static string FilePath
-        {
-            get { return Path.Combine(Environment.GetEnvironmentVariable("PHONE_STORAGE") ?? "phone-storage", "settings.json"); }
-        }
+        static readonly string FilePath = Path.Combine(Environment.GetEnvironmentVariable("PHONE_STORAGE") ?? "phone-storage", "settings.json");
 
         Dictionary<string, string> Load()
         {

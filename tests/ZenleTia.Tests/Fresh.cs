@@ -30,7 +30,7 @@ namespace ZenleTia.Tests
         {
             if (_server == null)
             {
-                _server = Server.Build(new[] { "--urls", "http://127.0.0.1:0" });
+                _server = Server.Build(new[] { "--urls", "http://127.0.0.1:0", "--Logging:LogLevel:Default", "Warning" });
                 _server.StartAsync().Wait();
                 Environment.SetEnvironmentVariable("ZENLETIA_ENDPOINT", _server.Urls.First() + "/v1.0");
             }
@@ -49,7 +49,9 @@ namespace ZenleTia.Tests
         /// </summary>
         public static App Launch()
         {
-            Phone.Start(Phone.Storage);
+            // The app runs as on the phone, where ReactiveUI's main thread is the phone's.
+            Splat.ModeDetector.OverrideModeDetector(new OnThePhone());
+            Phone.Start(Environment.GetEnvironmentVariable("PHONE_STORAGE"));
             AppSettingsService.Instance.EndpointHost = Environment.GetEnvironmentVariable("ZENLETIA_ENDPOINT");
             return Phone.Launch(() => new App());
         }
@@ -62,7 +64,8 @@ namespace ZenleTia.Tests
             var clock = Stopwatch.StartNew();
             while (!condition())
             {
-                Assert.True(clock.Elapsed < TimeSpan.FromSeconds(20), $"Timed out waiting for {what}");
+                if (clock.Elapsed > TimeSpan.FromSeconds(20))
+                    Assert.Fail($"Timed out waiting for {what}, with the screen:{Environment.NewLine}{Phone.Show()}");
                 await Task.Delay(50);
             }
         }
@@ -70,6 +73,11 @@ namespace ZenleTia.Tests
         public static Task UntilShown<TPage>()
         {
             return Until(() => Phone.Screen is TPage, typeof(TPage).Name);
+        }
+
+        class OnThePhone : Splat.IModeDetector
+        {
+            public bool? InUnitTestRunner() { return false; }
         }
 
         class FreshContext : AssemblyLoadContext

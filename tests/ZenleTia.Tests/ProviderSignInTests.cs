@@ -20,7 +20,7 @@ namespace ZenleTia.Tests
         {
             var provider = Environment.GetEnvironmentVariable("TEST_PROVIDER").Split(' ');
             var id = Environment.GetEnvironmentVariable("TEST_ACCOUNT");
-            File.WriteAllText(Path.Combine(Phone.Storage, "accounts.json"),
+            File.WriteAllText(Path.Combine(Environment.GetEnvironmentVariable("PHONE_STORAGE"), "accounts.json"),
                 $"{{\"{provider[1]}\": {{\"id\": \"{id}\", \"email\": \"{id}@example.org\", \"name\": \"Carla Ruiz\", \"locale\": \"es_ES\", \"gender\": \"female\"}}}}");
             var screen = new StringWriter();
             var console = Console.Out;
