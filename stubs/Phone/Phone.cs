@@ -300,6 +300,48 @@ namespace PhoneStandIn
         }
 
         /// <summary>
+        /// Drags a finger over the first view on the screen that follows a pan.
+        /// </summary>
+        public static void Pan(double totalX, double totalY)
+        {
+            OnMain(() =>
+            {
+                var pan = Elements(Screen).OfType<PanGestureRecognizer>().First();
+                var view = pan.Parent;
+                ((IPanGestureController)pan).SendPanStarted(view, 1);
+                ((IPanGestureController)pan).SendPan(view, totalX, totalY, 1);
+                ((IPanGestureController)pan).SendPanCompleted(view, 1);
+            });
+        }
+
+        /// <summary>
+        /// Pinches the first view on the screen that follows a pinch, around the point given.
+        /// </summary>
+        public static void Pinch(double scale, Point origin)
+        {
+            OnMain(() =>
+            {
+                var pinch = Elements(Screen).OfType<PinchGestureRecognizer>().First();
+                var view = pinch.Parent;
+                ((IPinchGestureController)pinch).SendPinchStarted(view, origin);
+                ((IPinchGestureController)pinch).SendPinch(view, scale, origin);
+                ((IPinchGestureController)pinch).SendPinchEnded(view);
+            });
+        }
+
+        /// <summary>
+        /// Swipes the item viewer to its next item.
+        /// </summary>
+        public static void Swipe()
+        {
+            OnMain(() =>
+            {
+                var carousel = (CarouselPage)Screen.Parent;
+                carousel.CurrentPage = carousel.Children[carousel.Children.IndexOf(carousel.CurrentPage) + 1];
+            });
+        }
+
+        /// <summary>
         /// The screen as text: its page, then each text, entry and list item it shows.
         /// </summary>
         public static string Show()

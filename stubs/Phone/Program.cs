@@ -13,7 +13,7 @@ namespace PhoneStandIn
 {
     public static class Program
     {
-        const string Help = @"commands: show | type NAME TEXT | tap NAME-OR-TEXT | toast | menu | back | refresh LIST | scroll LIST ROW | quit";
+        const string Help = @"commands: show | type NAME TEXT | tap NAME-OR-TEXT | toast | menu | back | refresh LIST | scroll LIST ROW | pan X Y | pinch SCALE | swipe | quit";
 
         public static void Main(string[] args)
         {
@@ -57,6 +57,9 @@ namespace PhoneStandIn
                         case "back": Phone.Back(); break;
                         case "refresh": Phone.PullToRefresh(words[1]); break;
                         case "scroll": Phone.ScrollTo(words[1], int.Parse(words[2])); break;
+                        case "pan": Phone.Pan(double.Parse(words[1]), double.Parse(words[2])); break;
+                        case "pinch": Phone.Pinch(double.Parse(words[1]), new Xamarin.Forms.Point(100, 100)); break;
+                        case "swipe": Phone.Swipe(); break;
                         default: Console.WriteLine(Help); break;
                     }
                 }
