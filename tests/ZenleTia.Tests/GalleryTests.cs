@@ -39,16 +39,15 @@ namespace ZenleTia.Tests
             await DrawerService.Instance.UploadFileAsync(family.Id, "v.mp4", "video/mp4", null, new MemoryStream(new byte[] { 9 }));
         }
 
-        /// <summary>
-        /// The uploads put on the server, and the user signed in on another phone, on the Gallery.
-        /// </summary>
-        static async Task<App> GalleryOfUploads()
+        static Task GalleryOfUploads()
         {
             Environment.SetEnvironmentVariable("TEST_EMAIL", SignInTests.NewEmail());
-            await Fresh.Run(UploadsOnTheServer);
-            return null;
+            return Fresh.Run(UploadsOnTheServer);
         }
 
+        /// <summary>
+        /// The user of the uploads, signed in on another phone, on the Gallery's first page.
+        /// </summary>
         static async Task<App> SignInAgain()
         {
             var app = Fresh.Launch();
