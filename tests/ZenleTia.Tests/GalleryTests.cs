@@ -148,8 +148,7 @@ namespace ZenleTia.Tests
 
                 MessagingCenter.Send(new ZenleTiaMessagesKey.VideoTranscoded { DrawerItem = new ZenleTia.To.Models.Response.DrawerItemView { Id = video.Id } }, ZenleTiaMessagesKey.VideoTranscodedKey);
 
-                await Fresh.Until(() => video.Image.EndsWith($"/files/{video.Id}_320x240.png"), "the new thumbnail");
-                Assert.EndsWith($"/files/{video.Id}_768x1024.png", video.FullImage);
+                await Fresh.Until(() => video.Image.EndsWith($"/files/{video.Id}_320x240.png") && video.FullImage.EndsWith($"/files/{video.Id}_768x1024.png"), "the new thumbnails");
             });
         }
 
