@@ -87,6 +87,11 @@ namespace ServerStandIn
                 return new RecentUploadView { DrawerItem = item.View, DrawerView = item.Drawer, CreatedAt = item.View.CreatedAt, TotalComments = item.Comments.Count };
             }
 
+            CommentView Comment(CommentReq comment)
+            {
+                return new CommentView { Username = comment.Username, Photo = comment.Photo, Date = comment.Date, Message = comment.Message };
+            }
+
             void Process(Item item, string url)
             {
                 var extension = item.View.Type.StartsWith("video") ? ".png" : Path.GetExtension(item.File);
@@ -179,8 +184,7 @@ namespace ServerStandIn
                 var comment = (string)form["comment"];
                 if (!string.IsNullOrEmpty(comment))
                 {
-                    var note = JsonSerializer.Deserialize<CommentReq>(comment);
-                    item.Comments.Add(new CommentView { Username = note.Username, Photo = note.Photo, Date = note.Date, Message = note.Message });
+                    item.Comments.Add(Comment(JsonSerializer.Deserialize<CommentReq>(comment)));
                 }
 
                 var url = FilesUrl(context);
@@ -213,7 +217,7 @@ namespace ServerStandIn
                 Items(context, mine =>
                 {
                     var item = mine.Single(i => i.View.Id == itemId && i.Drawer.Id == drawerId);
-                    item.Comments.Add(new CommentView { Username = comment.Username, Photo = comment.Photo, Date = comment.Date, Message = comment.Message });
+                    item.Comments.Add(Comment(comment));
                     return item.View;
                 }));
 
