@@ -20,11 +20,11 @@ namespace ZenleTia.Tests
             Assert.Equal(("d1", "1", "Spring", 2016, "t", "Hall", 3, 2), (expoCopy.DocumentId, expoCopy.Id, expoCopy.Title, expoCopy.Year, expoCopy.Thumbnail, expoCopy.Venue, expoCopy.TotalPieces, expoCopy.TotalIndividuals));
             Assert.Same(images, expoCopy.Images);
 
-            // The timed copy has its own list of fields: the dates, and no Images.
+            // The timed copy has its own list of fields: the dates too, and the same Images.
             ExpoTimeDenormalized<ExpoView> timed = expo;
             Assert.Equal(("d1", "1", "Spring", 2016, "t", "Hall", 3, 2), (timed.DocumentId, timed.Id, timed.Title, timed.Year, timed.Thumbnail, timed.Venue, timed.TotalPieces, timed.TotalIndividuals));
             Assert.Equal((new DateTime(2016, 1, 2), new DateTime(2016, 3, 4)), (timed.DateAdded, timed.LastView));
-            Assert.Empty(timed.Images);
+            Assert.Same(images, timed.Images);
 
             var urls = new List<Kvpair> { new Kvpair { Key = "web", Value = "http://a" } };
             var artist = new IndividualView { DocumentId = "d2", Id = "2", Name = "Ana", LastName = "Gil", ProfilePhoto = "p", TotalPieces = 5, TotalExpos = 4, Images = images, Urls = urls };

@@ -75,7 +75,8 @@ namespace ZenleTia.Model.Denormalized
                 TotalIndividuals = doc.TotalIndividuals,
                 DateAdded = doc.DateAdded,
                 LastView = doc.LastView,
-                Id = doc.Id
+                Id = doc.Id,
+                Images = doc.Images
             };
         }
     }
