@@ -2,9 +2,10 @@
 // and no more. It gives Xamarin.Forms its platform services (RuntimePlatform Android, a main
 // thread, which is ReactiveUI's main thread too), puts a page that becomes the main page or is
 // pushed on the screen (IsPlatformEnabled, Appearing), answers alerts as if their button were
-// tapped, registers the platform's DependencyService services (the entry popup, the video
-// thumbnail, the provider sign-in), keeps the phone's storage in a folder, and lets its user (a
-// person at the console, or a test) read the screen, type and tap.
+// tapped (an alert or a new main page off the main thread throws, as on Android), registers the
+// platform's DependencyService services (the entry popup, the video thumbnail, the provider
+// sign-in), keeps the phone's storage in a folder, and lets its user (a person at the console, or
+// a test) read the screen, type and tap.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -58,6 +59,7 @@ namespace PhoneStandIn
             DependencyService.Register<IProviderSignIn, ProviderSignIn>();
             MessagingCenter.Subscribe<Page, AlertArguments>(Main, Page.AlertSignalName, (page, alert) =>
             {
+                OnlyOnMain("an alert");
                 Alerts.Add($"{alert.Title}: {alert.Message}");
                 Report($"alert: {alert.Title}: {alert.Message} [{alert.Accept ?? alert.Cancel}]");
                 alert.SetResult(alert.Accept != null);
@@ -75,12 +77,20 @@ namespace PhoneStandIn
                 var app = create();
                 app.PropertyChanged += (sender, e) =>
                 {
-                    if (e.PropertyName == nameof(Application.MainPage))
-                        Shown(app.MainPage, "main page");
+                    if (e.PropertyName != nameof(Application.MainPage))
+                        return;
+                    OnlyOnMain("a main page");
+                    Shown(app.MainPage, "main page");
                 };
                 Shown(app.MainPage, "main page");
                 return app;
             });
+        }
+
+        static void OnlyOnMain(string what)
+        {
+            if (!Main.IsCurrent)
+                throw new InvalidOperationException($"Only the main thread may show {what}");
         }
 
         static void Shown(Page page, string how)

@@ -57,6 +57,18 @@ namespace ZenleTia.Tests
         }
 
         /// <summary>
+        /// An API address on this machine where nothing listens, as when the server is out of reach.
+        /// </summary>
+        public static string Unreachable()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return $"http://127.0.0.1:{port}/v1.0";
+        }
+
+        /// <summary>
         /// Waits, up to 20 seconds, until the condition holds.
         /// </summary>
         public static async Task Until(Func<bool> condition, string what = "the condition")

@@ -71,5 +71,19 @@ namespace ZenleTia.Tests
             Assert.False(AccountService.Instance.ReadyToSignIn);
             Assert.Null(CrossSettings.Current.GetValueOrDefault<string>("authenticationKey"));
         });
+
+        [Fact]
+        public Task WithTheServerOutOfReachTheProviderSignInShowsTheLoginErrorOnLoginPage() => Fresh.Run(async () =>
+        {
+            File.WriteAllText(Path.Combine(Environment.GetEnvironmentVariable("PHONE_STORAGE"), "accounts.json"), "{\"facebook\": {\"id\": \"10\", \"email\": \"carla@example.org\"}}");
+            Fresh.Launch();
+            AppSettingsService.Instance.EndpointHost = Fresh.Unreachable();
+            Phone.Tap("Facebook");
+            await Fresh.Until(() => Acr.UserDialogs.UserDialogs.Instance.LastError != null, "the error");
+
+            Assert.Equal("Something is not right", Acr.UserDialogs.UserDialogs.Instance.LastError);
+            Assert.Null(Acr.UserDialogs.UserDialogs.Instance.Loading);
+            Assert.IsType<LoginPage>(Phone.Screen);
+        });
     }
 }

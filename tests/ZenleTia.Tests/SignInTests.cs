@@ -74,7 +74,7 @@ namespace ZenleTia.Tests
         }
 
         [Fact]
-        public async Task LoginIsDisabledWhileAFieldIsBlankAndAWrongPasswordShowsTheLoginError()
+        public async Task LoginIsDisabledWhileAFieldIsBlankAndAWrongPasswordOrNoServerShowsTheLoginError()
         {
             Environment.SetEnvironmentVariable("TEST_EMAIL", NewEmail());
             await Fresh.Run(async () =>
@@ -84,6 +84,21 @@ namespace ZenleTia.Tests
             });
 
             await Fresh.Run(LoginWithAWrongPassword);
+            await Fresh.Run(LoginWithTheServerOutOfReach);
+        }
+
+        static async Task LoginWithTheServerOutOfReach()
+        {
+            Fresh.Launch();
+            AppSettingsService.Instance.EndpointHost = Fresh.Unreachable();
+            Phone.Type("Email", Environment.GetEnvironmentVariable("TEST_EMAIL"));
+            Phone.Type("Password", "secret");
+            Phone.Tap("Login");
+            await Fresh.Until(() => UserDialogs.Instance.LastError != null, "the error");
+
+            Assert.Equal("Something is not right", UserDialogs.Instance.LastError);
+            Assert.Null(UserDialogs.Instance.Loading);
+            Assert.IsType<LoginPage>(Phone.Screen);
         }
 
         static async Task LoginWithAWrongPassword()
@@ -129,11 +144,17 @@ namespace ZenleTia.Tests
             await SignIn(NewEmail());
             var main = (MainPage)app.MainPage;
             var gallery = Phone.Screen;
+            var entry = ((MainPageMenu)main.Master).ViewModel.MenuItems[0];
+            var colours = new System.Collections.Generic.List<(Color, bool)>();
+            entry.PropertyChanged += (sender, e) => colours.Add((entry.CellBackgroundColor, Device.IsInvokeRequired));
 
             Phone.OpenMenu();
             Phone.Tap("Gallery");
             await Fresh.Until(() => Phone.Screen is OneForAllPage && Phone.Screen != gallery, "a new Gallery");
             Assert.False(main.IsPresented);
+            // The entry is highlighted, then half a second later set back, both on the main thread.
+            await Fresh.Until(() => colours.Count == 2, "the entry set back");
+            Assert.Equal(new[] { (Color.FromHex("f4c741"), false), (Color.Transparent, false) }, colours);
 
             Phone.OpenMenu();
             Phone.Tap("Logout");

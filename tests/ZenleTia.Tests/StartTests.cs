@@ -14,11 +14,12 @@ namespace ZenleTia.Tests
 {
     public class StartTests
     {
-        static App StartWithToken(DateTime expiration)
+        static App StartWithToken(DateTime expiration, bool withUser = true)
         {
             CrossSettings.Current.AddOrUpdateValue("authenticationKey", "saved-token");
             CrossSettings.Current.AddOrUpdateValue("tokenExpiration", expiration);
-            CrossSettings.Current.AddOrUpdateValue("userIdentity", JsonConvert.SerializeObject(new UserIdentityView
+            if (withUser)
+                CrossSettings.Current.AddOrUpdateValue("userIdentity", JsonConvert.SerializeObject(new UserIdentityView
             {
                 Id = "7",
                 Email = "ana@example.org",
@@ -51,6 +52,17 @@ namespace ZenleTia.Tests
         public Task WithAnExpiredTokenTheAppOpensOnLoginPage() => Fresh.Run(async () =>
         {
             var app = StartWithToken(DateTime.Now.AddMinutes(-1));
+
+            Assert.IsType<LoginPage>(app.MainPage);
+        });
+
+        /// <summary>
+        /// The token was saved but the sign-in stopped before the user was fetched and saved.
+        /// </summary>
+        [Fact]
+        public Task WithASavedTokenButNoSavedUserTheAppOpensOnLoginPage() => Fresh.Run(async () =>
+        {
+            var app = StartWithToken(DateTime.Now.AddDays(10), withUser: false);
 
             Assert.IsType<LoginPage>(app.MainPage);
         });

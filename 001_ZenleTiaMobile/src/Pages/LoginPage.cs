@@ -82,7 +82,16 @@ namespace ZenleTia.Mobile.Pages
                     // after OnAppearing has returned and the busy indicator is already showing.
                     Device.BeginInvokeOnMainThread(async () =>
                     {
-                        await _loginWithProvider();
+                        try
+                        {
+                            await _loginWithProvider();
+                        }
+                        catch (Exception)
+                        {
+                            UserDialogHelper.HideLoading();
+                            UserDialogHelper.ShowError(ZenleTiaResources.LoginError);
+                            return;
+                        }
 
                         // Reached only after the provider sign-in completes.
                         UserDialogHelper.HideLoading();
@@ -91,9 +100,10 @@ namespace ZenleTia.Mobile.Pages
             }
             else
             {
-                // Camera is checked before storage, one after the other. OnAppearing does not wait
-                // for either check, so the page stays usable while they run.
-                Task.Run(async () =>
+                // Camera is checked before storage, one after the other, on the main thread, where
+                // alerts and the root page may change. OnAppearing does not wait for either check,
+                // so the page stays usable while they run.
+                Device.BeginInvokeOnMainThread(async () =>
                 {
                     await CameraPermission();
                     await StoragePermission();

@@ -148,11 +148,12 @@ namespace ZenleTia.Mobile.Pages
 			MenuItems.SelectedItem = null;
 			_rootPage.IsPresented = false;
 
-			// Set back the selected cell to normal cell after 0.5s - enough time to show the selection
+			// Set back the selected cell to normal cell after 0.5s - enough time to show the selection,
+			// on the main thread, as the cell's colour is bound
 			System.Threading.Tasks.Task.Delay(500).ContinueWith(t =>
 			{
 				menu.CellBackgroundColor = Color.Transparent;
-			});
+			}, System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
 		}
 	}
 }

@@ -51,9 +51,10 @@ namespace ZenleTia.Mobile.Services
 
             HasReadTutorial = CrossSettings.Current.GetValueOrDefault<bool>("hasReadTutorial", false);
 
-            if (DateTime.Compare(expire, DateTime.Now) > 0) {
+            // A sign-in whose user was never fetched and saved is not restored.
+            var data = CrossSettings.Current.GetValueOrDefault<string>("userIdentity", null);
+            if (DateTime.Compare(expire, DateTime.Now) > 0 && data != null) {
                 AuthenticationToken = CrossSettings.Current.GetValueOrDefault<string>("authenticationKey", null);
-                var data = CrossSettings.Current.GetValueOrDefault<string>("userIdentity", null);
                 UserIdentity = JsonConvert.DeserializeObject<UserIdentityView>(data);     
             }
         }
@@ -78,7 +79,7 @@ namespace ZenleTia.Mobile.Services
 
             var tokenResult = await HttpUtility.PostAsync<TokenResponse>(urlPath, userInformation);
 
-            return tokenResult.Token;
+            return tokenResult == null ? null : tokenResult.Token;
         }
 
         public async Task LoginWithFacebookAsync(JObject obj) {

@@ -83,9 +83,12 @@ namespace ZenleTia.Mobile.ViewModels
             });
 
             // Subscribing to ThrownExceptions keeps an exception from the command from being
-            // rethrown and ending the command.
+            // rethrown and ending the command. A failed request or redirect hides the loading
+            // dialog and shows the login error.
             Login.ThrownExceptions.Subscribe(ex =>
             {
+                UserDialogHelper.HideLoading();
+                UserDialogHelper.ShowError(ZenleTiaResources.LoginError);
             });
         }
 
