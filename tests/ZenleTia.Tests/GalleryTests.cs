@@ -23,7 +23,8 @@ namespace ZenleTia.Tests
     {
         /// <summary>
         /// Signs a new user up (its email in TEST_EMAIL) and uploads, oldest first, 25 pictures
-        /// into Trips and Family, every fifth with a comment, then a video into Family.
+        /// into Trips and Family, every fifth with a comment (the last one with no photo), then a
+        /// video into Family.
         /// </summary>
         static async Task UploadsOnTheServer()
         {
@@ -33,7 +34,7 @@ namespace ZenleTia.Tests
             var family = await DrawerService.Instance.CreateDrawerAsync(new DrawerReq { Name = "Family" });
             for (var i = 0; i < 25; i++)
             {
-                var comment = i % 5 == 0 ? JsonConvert.SerializeObject(new CommentReq { Username = "ana", Photo = "http://cdn.example/ana.png", Message = $"note {i}", Date = DateTime.UtcNow }) : null;
+                var comment = i % 5 == 0 ? JsonConvert.SerializeObject(new CommentReq { Username = "ana", Photo = i == 20 ? null : "http://cdn.example/ana.png", Message = $"note {i}", Date = DateTime.UtcNow }) : null;
                 await DrawerService.Instance.UploadFileAsync((i % 2 == 0 ? trips : family).Id, $"p{i}.png", "image/png", comment, new MemoryStream(new byte[] { (byte)i }));
             }
             await DrawerService.Instance.UploadFileAsync(family.Id, "v.mp4", "video/mp4", null, new MemoryStream(new byte[] { 9 }));
@@ -86,7 +87,7 @@ namespace ZenleTia.Tests
                 Assert.Equal((26, 3), (UploadTests.Recents(app).Count, gallery.Page));
 
                 Phone.PullToRefresh("FlowList");
-                await Fresh.Until(() => !gallery.IsLoadingPullToRefresh && gallery.Page == 1, "the refresh");
+                await Fresh.Until(() => !gallery.IsLoadingPullToRefresh && gallery.Page == 2, "the refresh");
                 Assert.Equal(26, UploadTests.Recents(app).Select(r => r.Id).Distinct().Count());
                 Assert.Equal(26, UploadTests.Recents(app).Count);
             });

@@ -187,11 +187,19 @@ namespace ZenleTia.Mobile.Pages
                 {
                     UserDialogHelper.ShowLoading(ZenleTiaResources.CreatingDrawer);
 
-                    var newDrawerPost = await DrawerService.Instance.CreateDrawerAsync(new DrawerReq { Name = closedArgs.Text });
-                    // Assigning the created drawer goes through the two-way SelectedItem binding.
-                    // HideLoading is skipped if the create call throws.
-                    ViewModel.DrawerSelected = newDrawerPost;
-                    _launchSearch = true;
+                    try
+                    {
+                        var newDrawerPost = await DrawerService.Instance.CreateDrawerAsync(new DrawerReq { Name = closedArgs.Text });
+                        // Assigning the created drawer goes through the two-way SelectedItem binding.
+                        ViewModel.DrawerSelected = newDrawerPost;
+                        _launchSearch = true;
+                    }
+                    catch (Exception)
+                    {
+                        UserDialogHelper.HideLoading();
+                        UserDialogHelper.ShowError("Potential Network Connectivity Error");
+                        return;
+                    }
 
                     UserDialogHelper.HideLoading();
                 }

@@ -143,6 +143,7 @@ namespace ZenleTia.Mobile.ViewModels
                                                             MemoryStream s = new MemoryStream();
                                                            _stream.CopyTo(s);
                                                             _stream.Position = 0;
+                                                            s.Position = 0;
                                                             return s;
                                                         });
             }

@@ -88,6 +88,7 @@ namespace ZenleTia.Mobile.ViewModels
 
             GetComments.ThrownExceptions.Subscribe(ex =>
             {
+                UserDialogHelper.ShowError("Potential Network Connectivity Error");
             });
         }
         public class CommentViewModel : ReactiveObject
@@ -131,8 +132,8 @@ namespace ZenleTia.Mobile.ViewModels
                 get { return _photo; }
                 set { 
                     this.RaiseAndSetIfChanged(ref _photo, value);
-                    // A null or relative photo value makes the Uri constructor throw here.
-                    PhotoSource = ImageSource.FromUri(new Uri(_photo));
+                    // A null or relative photo value gives no picture.
+                    PhotoSource = Uri.TryCreate(_photo, UriKind.Absolute, out var uri) ? ImageSource.FromUri(uri) : null;
                 }
             }
         }

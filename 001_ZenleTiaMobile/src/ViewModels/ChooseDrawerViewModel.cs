@@ -80,9 +80,10 @@ namespace ZenleTia.Mobile.ViewModels
                 _isInitialized = true;
             }
 
-            // Runs off the calling thread. The cached recent drawer must be loaded before
-            // RefreshSearch runs, because the result filter compares against its Id.
-            Task.Run(async () =>
+            // Runs on the main thread, after the caller, as the list and flag it sets are bound.
+            // The cached recent drawer must be loaded before RefreshSearch runs, because the result
+            // filter compares against its Id.
+            Xamarin.Forms.Device.BeginInvokeOnMainThread(async () =>
             {
                 _recentDrawerCached = await CacheService.GetObject<DrawerView>("recentUploadedDrawerView");
                 

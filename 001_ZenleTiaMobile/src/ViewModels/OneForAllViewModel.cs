@@ -284,6 +284,7 @@ namespace ZenleTia.Mobile.ViewModels
 
 			Search.ThrownExceptions.Subscribe(ex =>
 			{				
+				UserDialogHelper.ShowError("Potential Network Connectivity Error");
 			});
 		}
 
@@ -319,8 +320,8 @@ namespace ZenleTia.Mobile.ViewModels
 				Recents.RemoveAll(x => recentCellViewModel.Any(y => x.Id == y.Id));
 				Recents.Concat(recentCellViewModel);
 
-				// A refresh reloads only the first page, so paging starts again from page 1.
-				Page = 1;
+				// A refresh reloads only the first page, so paging goes on from page 2.
+				Page = 2;
 			});
 
 			RefreshSearch.IsExecuting.ToProperty(this, x => x.IsLoadingPullToRefresh, out _isLoadingPullToRefresh).ThrownExceptions.Subscribe(ex =>
@@ -329,6 +330,7 @@ namespace ZenleTia.Mobile.ViewModels
 
 			RefreshSearch.ThrownExceptions.Subscribe(ex =>
 			{				
+				UserDialogHelper.ShowError("Potential Network Connectivity Error");
 			});
 		}
 

@@ -132,18 +132,14 @@ namespace ZenleTia.Mobile.ViewModels
                 this.RaiseAndSetIfChanged(ref _stream, value);
                 if (Stream != null)
                 {
-                    // The bytes are read only once, from the first non-null stream. A later stream
-                    // still replaces _stream but keeps showing the first stream's bytes.
-                    if (_tempByteArray == null)
+                    // The bytes are read from each stream set, so a later stream shows its own.
+                    using (var ms = new System.IO.MemoryStream())
                     {
-                        using (var ms = new System.IO.MemoryStream())
-                        {
-                            _stream.CopyTo(ms);
-                            _tempByteArray = ms.ToArray();
-                            // Rewinding lets other readers of the same stream start from the
-                            // beginning. This fails on streams that cannot seek.
-                            _stream.Position = 0;
-                        }
+                        _stream.CopyTo(ms);
+                        _tempByteArray = ms.ToArray();
+                        // Rewinding lets other readers of the same stream start from the
+                        // beginning. This fails on streams that cannot seek.
+                        _stream.Position = 0;
                     }
                     // Each factory call returns a fresh MemoryStream over the cached bytes. Both
                     // sources, and every reload, can then read independently without sharing one
@@ -258,9 +254,8 @@ namespace ZenleTia.Mobile.ViewModels
 
         public override int GetHashCode()
         {
-            // Id must be a decimal integer string. A null, non-numeric or out-of-range Id makes
-            // this throw when the cell is hashed, for example in a dictionary or Distinct.
-            return int.Parse(Id);
+            // Any Id hashes, a local upload's GUID or a null one too, as Equals compares Ids.
+            return Id == null ? 0 : Id.GetHashCode();
         }
     }
 }

@@ -96,8 +96,7 @@ namespace ZenleTia.Mobile.ViewModels
                     // A full page means more may follow. A short or empty page stops paging.
                     CanLoadMore = uploadViews.Count == Take;
                     var results = MapToRecentCellViewModel(uploadViews);
-                    // Concat is lazy and returns a new sequence, so its result is discarded and
-                    // SearchResults is not changed here.
+                    // Concat is the Helpers' in-place append, so the page is added to SearchResults.
                     SearchResults.Concat(results);
                     foreach (var searchResult in SearchResults)
                     {
