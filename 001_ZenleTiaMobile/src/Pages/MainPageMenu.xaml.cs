@@ -105,7 +105,7 @@ namespace ZenleTia.Mobile.Pages
 
 			// Fires only when the flag turns true, replacing the whole app's root page so the menu
 			// and detail pages are dropped.
-			this.WhenAnyValue(x => x.ViewModel.HasLogguedOut)
+			this.WhenAnyValue(x => x.ViewModel.HasLoggedOut)
 				.ObserveOn(RxApp.MainThreadScheduler)
 				.Where(x => x)
 				.Subscribe(isValid => {

@@ -26,7 +26,7 @@ namespace ZenleTia.Mobile.ViewModels
 		ImageSource _profilePhoto;
 		MenuItem _selectedMenuItem;
 		ObservableCollection<MenuItem> _menuItems;
-		ObservableAsPropertyHelper<bool> _hasLogguedOut;
+		ObservableAsPropertyHelper<bool> _hasLoggedOut;
 
 		public MainPageMenuViewModel()
 		{
@@ -50,7 +50,7 @@ namespace ZenleTia.Mobile.ViewModels
 
         void SetupUserProperties()
         {
-            MessagingCenter.Subscribe<ZenleTiaMessagesKey.UserIdentityUpdatedTo>(this, "UserIdentityUpdated", (messge) =>
+            MessagingCenter.Subscribe<ZenleTiaMessagesKey.UserIdentityUpdatedTo>(this, "UserIdentityUpdated", (message) =>
             {
                 // The message can arrive off the UI thread, so bound properties are set on the
                 // main thread.
@@ -95,9 +95,9 @@ namespace ZenleTia.Mobile.ViewModels
                 return Task.FromResult(true);
             });
 
-            // HasLogguedOut holds the last Logout result, which is always true once Logout has
+            // HasLoggedOut holds the last Logout result, which is always true once Logout has
             // run.
-            Logout.ToProperty(this, x => x.HasLogguedOut, out _hasLogguedOut);
+            Logout.ToProperty(this, x => x.HasLoggedOut, out _hasLoggedOut);
 
             Logout.ThrownExceptions.Subscribe(ex =>
             {
@@ -136,9 +136,9 @@ namespace ZenleTia.Mobile.ViewModels
 			set { this.RaiseAndSetIfChanged(ref _menuItems, value); }
 		}
 
-		public bool HasLogguedOut
+		public bool HasLoggedOut
 		{
-			get { return _hasLogguedOut.Value; }
+			get { return _hasLoggedOut.Value; }
 		}
 
 		/// <summary>

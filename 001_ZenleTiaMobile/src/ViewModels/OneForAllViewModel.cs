@@ -33,7 +33,7 @@ namespace ZenleTia.Mobile.ViewModels
 		private ObservableAsPropertyHelper<bool> _isLoading;
 		private ObservableAsPropertyHelper<bool> _isLoadingPullToRefresh;
 
-		private RecentCellViewModel _recenSelected;
+		private RecentCellViewModel _recentSelected;
 		/// <summary>
 		/// One page instance is reused for every capture or pick. Init is called on it each time
 		/// before it is pushed.
@@ -54,7 +54,7 @@ namespace ZenleTia.Mobile.ViewModels
 			{
 				var first = Recents.FirstOrDefault(x => x.Id == obj.DrawerItem.Id);
 				if (first != null)
-					await FixThubmanil (first, true);
+					await FixThumbnail (first, true);
 			});
 
 			// A locally started upload is shown at the top right away, before the server lists it.
@@ -341,7 +341,7 @@ namespace ZenleTia.Mobile.ViewModels
 		{
 			var fixes = results.Where(x => string.IsNullOrEmpty (x.Image) || string.IsNullOrEmpty (x.FullImage));
 			foreach (var item in fixes)
-				await FixThubmanil (item);
+				await FixThumbnail (item);
 		}
 
 		/// <summary>
@@ -349,7 +349,7 @@ namespace ZenleTia.Mobile.ViewModels
 		/// when empty, unless force is set. A processing.gif URL means the server is still working,
 		/// so the local loading.png is shown instead.
 		/// </summary>
-		static async Task FixThubmanil(RecentCellViewModel item, bool force = false)
+		static async Task FixThumbnail(RecentCellViewModel item, bool force = false)
 		{
 			if (string.IsNullOrEmpty (item.Image) || force) 
 			{
@@ -466,8 +466,8 @@ namespace ZenleTia.Mobile.ViewModels
 		public bool CanLoadMore { get; set; }
 
 		public RecentCellViewModel RecentSelected {
-			get { return _recenSelected; }
-			set { this.RaiseAndSetIfChanged(ref _recenSelected, value); }
+			get { return _recentSelected; }
+			set { this.RaiseAndSetIfChanged(ref _recentSelected, value); }
 		}
 	}
 }

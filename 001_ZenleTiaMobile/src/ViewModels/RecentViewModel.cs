@@ -58,7 +58,7 @@ namespace ZenleTia.Mobile.ViewModels
         int _take;
         ObservableAsPropertyHelper<bool> _isLoading;
         ObservableAsPropertyHelper<bool> _isLoadingPullToRefresh;
-        RecentCellViewModel _recenSelected;
+        RecentCellViewModel _recentSelected;
 
         public ObservableCollection<RecentCellViewModel> SearchResults { get; set; } =
             new ObservableCollection<RecentCellViewModel>();
@@ -188,8 +188,8 @@ namespace ZenleTia.Mobile.ViewModels
 
         public RecentCellViewModel RecentSelected
         {
-            get { return _recenSelected; }
-            set { this.RaiseAndSetIfChanged(ref _recenSelected, value); }
+            get { return _recentSelected; }
+            set { this.RaiseAndSetIfChanged(ref _recentSelected, value); }
         }
     }
 }
