@@ -15,7 +15,7 @@ namespace ZenleTia.Mobile.Controls
                                     typeof(VideoView),
                                     string.Empty,
                                     BindingMode.TwoWay,
-                                    propertyChanged: OnTextChanged);
+                                    propertyChanged: OnFileSourceChanged);
 
         public string FileSource
         {
@@ -27,7 +27,7 @@ namespace ZenleTia.Mobile.Controls
         /// Assigns the new value back to the same property; since it equals the current value, no
         /// second change is raised.
         /// </summary>
-        static void OnTextChanged(BindableObject bindable, object oldValue, object newValue)
+        static void OnFileSourceChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var view = (VideoView)bindable;
             view.FileSource = (string)newValue;

@@ -90,8 +90,7 @@ namespace ZenleTia.Mobile.Pages
                     {
                         // Asks for another page only when the last item is in view, no load is
                         // running and more results remain; Last() throws if Recents is empty.
-                        var localBusy = !ViewModel.IsLoading && (y as RecentCellViewModel).Id == ViewModel.Recents.Last().Id && ViewModel.CanLoadMore;
-                        if (localBusy) { return true; }
+                        if (!ViewModel.IsLoading && (y as RecentCellViewModel).Id == ViewModel.Recents.Last().Id && ViewModel.CanLoadMore) { return true; }
                     }
                     return false;
                 }).Throttle(TimeSpan.FromMilliseconds(100), RxApp.MainThreadScheduler)

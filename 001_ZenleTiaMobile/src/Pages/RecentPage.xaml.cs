@@ -101,19 +101,18 @@ namespace ZenleTia.Mobile.Pages
                         .FirstOrDefault();
 
                     // Starts at the tapped item and runs to the end of the list, so the viewer
-                    // opens on the tapped item; despite the name these are the items from the
-                    // selection onward.
-                    var before = ViewModel.SearchResults
+                    // opens on the tapped item.
+                    var after = ViewModel.SearchResults
                         .Select((z, i) => new { Model = z, Index = i })
                         .Where(y => y.Index >= index.Index);
 
                     // Items ahead of the tapped one go last, giving the wrap-around: with five
                     // items and the third tapped, the viewer order is 3, 4, 5, 1, 2.
-                    var after = ViewModel.SearchResults
+                    var before = ViewModel.SearchResults
                         .Select((z, i) => new { Model = z, Index = i })
                         .Where(y => y.Index < index.Index);
                         
-                    var reorderedItems = before.Concat(after)
+                    var reorderedItems = after.Concat(before)
                         .Select(y => y.Model)
                         .ToList();
 

@@ -429,13 +429,13 @@ namespace ZenleTia.Mobile.ViewModels
 			// items appended after. For example, with Recents A, B, C, D and C selected, it
 			// receives C, D, A, B.
 			var index = Recents.Select ((z, i) => new { Index = i, Model = z }).FirstOrDefault(y => y.Model.Id == RecentSelected.Id);
-			var afterLength = Recents.Select ((z, i) => new { Index = i, Model = z }).Where(y => y.Index >= index.Index);
-			var beforeLength = Recents.Select ((z, i) => new { Index = i, Model = z }).Where(y => y.Index < index.Index);
-			var rearranged = afterLength.Concat(beforeLength);
+			var after = Recents.Select ((z, i) => new { Index = i, Model = z }).Where(y => y.Index >= index.Index);
+			var before = Recents.Select ((z, i) => new { Index = i, Model = z }).Where(y => y.Index < index.Index);
+			var rearranged = after.Concat(before);
 
-			var products = rearranged.Select(y => y.Model).ToList();
+			var items = rearranged.Select(y => y.Model).ToList();
 
-			await App.CurrentAsMasterDetailPage.Detail.Navigation.PushAsync(new CarouselItemsPage(products, RecentSelected));
+			await App.CurrentAsMasterDetailPage.Detail.Navigation.PushAsync(new CarouselItemsPage(items, RecentSelected));
 		}
 
 		public ReactiveCommand<Unit, List<RecentCellViewModel>> Search { get; protected set; }
