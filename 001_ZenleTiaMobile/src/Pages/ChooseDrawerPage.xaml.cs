@@ -166,7 +166,7 @@ namespace ZenleTia.Mobile.Pages
                                 UploadTaskId = uploadTaskView.Id,
                                 FilePath = uploadTaskView.FilePath,
                                 Stream = uploadTaskView.Stream
-                            }, "UploadFile");
+                            }, ZenleTiaMessagesKey.UploadFileKey);
                         }
                     });
             });

@@ -3,6 +3,7 @@ using System.Reactive.Linq;
 using ReactiveUI;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using ZenleTia.Mobile.Helpers;
 using ZenleTia.Mobile.ViewModels;
 
 namespace ZenleTia.Mobile.Pages
@@ -39,7 +40,7 @@ namespace ZenleTia.Mobile.Pages
 			InitializeComponent ();
 
 			if( Device.OS == TargetPlatform.Android )
-				Icon = "zenletia_icon_32x32.png";
+				Icon = ZenleTiaResources.ZENLETIA_ICON_HOME;
 
 			ViewModel = new MainPageMenuViewModel();
 

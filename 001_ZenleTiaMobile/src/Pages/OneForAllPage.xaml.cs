@@ -4,6 +4,7 @@ using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Reactive.Linq;
+using ZenleTia.Mobile.Helpers;
 using ZenleTia.Mobile.ViewModels;
 using ReactiveUI;
 using FormsPlugin.Iconize;
@@ -38,7 +39,7 @@ namespace ZenleTia.Mobile.Pages
 
             if (Device.OS == TargetPlatform.Android)
             {
-                Icon = "zenletia_icon_32x32.png";
+                Icon = ZenleTiaResources.ZENLETIA_ICON_HOME;
             }
         }
 

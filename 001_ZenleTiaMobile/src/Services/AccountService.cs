@@ -47,20 +47,20 @@ namespace ZenleTia.Mobile.Services
 
         void FetchAuthenticationToken()
         {
-            var expire = CrossSettings.Current.GetValueOrDefault<DateTime>("tokenExpiration", default(DateTime));
+            var expire = CrossSettings.Current.GetValueOrDefault<DateTime>(ZenleTiaKeys.TokenExpirationKey, default(DateTime));
 
-            HasReadTutorial = CrossSettings.Current.GetValueOrDefault<bool>("hasReadTutorial", false);
+            HasReadTutorial = CrossSettings.Current.GetValueOrDefault<bool>(ZenleTiaKeys.HasReadTutorial, false);
 
             // A sign-in whose user was never fetched and saved is not restored.
-            var data = CrossSettings.Current.GetValueOrDefault<string>("userIdentity", null);
+            var data = CrossSettings.Current.GetValueOrDefault<string>(ZenleTiaKeys.UserIdentity, null);
             if (DateTime.Compare(expire, DateTime.Now) > 0 && data != null) {
-                AuthenticationToken = CrossSettings.Current.GetValueOrDefault<string>("authenticationKey", null);
+                AuthenticationToken = CrossSettings.Current.GetValueOrDefault<string>(ZenleTiaKeys.AuthenticationKey, null);
                 UserIdentity = JsonConvert.DeserializeObject<UserIdentityView>(data);     
             }
         }
       
         public async Task<string> GetLoginTokenAsync(string login, string password) {
-            var urlPath = string.Format("{0}/{1}/login", AppSettingsService.Instance.EndpointHost, "auth");
+            var urlPath = string.Format("{0}/{1}/login", AppSettingsService.Instance.EndpointHost, ZenleTiaKeys.AuthSegment);
 
             var req = new LoginReq()
             {
@@ -75,7 +75,7 @@ namespace ZenleTia.Mobile.Services
                       
         public async Task<string> GetProviderLoginTokenAsync(UserInformation userInformation, string provider) {
 
-            var urlPath = string.Format("{0}/{1}/login/{2}", AppSettingsService.Instance.EndpointHost, "auth", provider);
+            var urlPath = string.Format("{0}/{1}/login/{2}", AppSettingsService.Instance.EndpointHost, ZenleTiaKeys.AuthSegment, provider);
 
             var tokenResult = await HttpUtility.PostAsync<TokenResponse>(urlPath, userInformation);
 
@@ -145,15 +145,15 @@ namespace ZenleTia.Mobile.Services
                     return; 
                 }
                  
-                CrossSettings.Current.AddOrUpdateValue("authenticationKey", token);
-                CrossSettings.Current.AddOrUpdateValue("tokenExpiration", DateTime.Now.AddDays(30d));
+                CrossSettings.Current.AddOrUpdateValue(ZenleTiaKeys.AuthenticationKey, token);
+                CrossSettings.Current.AddOrUpdateValue(ZenleTiaKeys.TokenExpirationKey, DateTime.Now.AddDays(30d));
 
                 AuthenticationToken = token;
-                HasReadTutorial = CrossSettings.Current.GetValueOrDefault<bool>("hasReadTutorial", false);
+                HasReadTutorial = CrossSettings.Current.GetValueOrDefault<bool>(ZenleTiaKeys.HasReadTutorial, false);
 
                 UserIdentity = await UserService.Instance.GetCurrent();
 
-                CrossSettings.Current.AddOrUpdateValue("userIdentity", JsonConvert.SerializeObject(UserIdentity));      
+                CrossSettings.Current.AddOrUpdateValue(ZenleTiaKeys.UserIdentity, JsonConvert.SerializeObject(UserIdentity));      
             } catch (Exception exc) {
                 throw exc;
             }
@@ -165,8 +165,8 @@ namespace ZenleTia.Mobile.Services
                
                 AccountService.Instance.AuthenticationToken = string.Empty;
 
-                CrossSettings.Current.Remove("authenticationKey");
-                CrossSettings.Current.Remove("tokenExpiration");
+                CrossSettings.Current.Remove(ZenleTiaKeys.AuthenticationKey);
+                CrossSettings.Current.Remove(ZenleTiaKeys.TokenExpirationKey);
 
                 await CacheService.BlobCache.InvalidateAll();
                 App.Instance.Logout(); 

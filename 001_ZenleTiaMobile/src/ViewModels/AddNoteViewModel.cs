@@ -73,7 +73,7 @@ namespace ZenleTia.Mobile.ViewModels
                     Comment = JsonConvert.SerializeObject(comment),
                     FilePath = _uploadTaskView.FilePath,
                     Stream = _uploadTaskView.Stream
-                }, "UploadFile");
+                }, ZenleTiaMessagesKey.UploadFileKey);
                 return true;
             });
 
@@ -101,7 +101,7 @@ namespace ZenleTia.Mobile.ViewModels
                     UploadTaskId = _uploadTaskView.Id,
                     Comment = string.Empty,
                     FilePath = _uploadTaskView.FilePath
-                }, "UploadFile");
+                }, ZenleTiaMessagesKey.UploadFileKey);
                 return Task.FromResult(true);
             });
 

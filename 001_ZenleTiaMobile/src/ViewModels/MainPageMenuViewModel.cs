@@ -45,12 +45,12 @@ namespace ZenleTia.Mobile.ViewModels
 
 			// The request is sent only after the subscription in SetupUserProperties exists, so a
 			// reply raised during the Send call is not missed.
-			MessagingCenter.Send<ZenleTiaMessagesKey.UpdateUserIdentityTo>(new ZenleTiaMessagesKey.UpdateUserIdentityTo(), "UpdateUserIdentity");
+			MessagingCenter.Send<ZenleTiaMessagesKey.UpdateUserIdentityTo>(new ZenleTiaMessagesKey.UpdateUserIdentityTo(), ZenleTiaMessagesKey.UpdateUserIdentityKey);
         }
 
         void SetupUserProperties()
         {
-            MessagingCenter.Subscribe<ZenleTiaMessagesKey.UserIdentityUpdatedTo>(this, "UserIdentityUpdated", (message) =>
+            MessagingCenter.Subscribe<ZenleTiaMessagesKey.UserIdentityUpdatedTo>(this, ZenleTiaMessagesKey.UserIdentityUpdatedKey, (message) =>
             {
                 // The message can arrive off the UI thread, so bound properties are set on the
                 // main thread.
