@@ -15,7 +15,7 @@ namespace ZenleTia.Mobile.Pages
     
     public partial class OneForAllPage : ContentPage, IViewFor<OneForAllViewModel>, IActivatableView
     {
-        private bool _isInitialized = default(bool);
+        private bool _isInitialized;
 
         public static readonly BindableProperty ViewModelProperty = BindableProperty.Create("ViewModel", typeof(OneForAllViewModel), typeof(OneForAllPage), null, BindingMode.OneWay);
 
@@ -77,7 +77,7 @@ namespace ZenleTia.Mobile.Pages
             // the main thread.
             this.WhenAnyValue(x => x.ViewModel.IsLoading, x => x.ViewModel.IsLoadingPullToRefresh, (x, y) => x || y)
                 .ObserveOn(RxApp.MainThreadScheduler)
-                .Subscribe((bool busy) => FlowList.IsRefreshing = busy);
+                .Subscribe(busy => FlowList.IsRefreshing = busy);
 
             Observable
                 .FromEventPattern<EventHandler<ItemVisibilityEventArgs>, ItemVisibilityEventArgs>(
@@ -119,7 +119,7 @@ namespace ZenleTia.Mobile.Pages
                     // at the end. With five items and the third tapped, the order becomes 2, 3, 4,
                     // 0, 1.
                     var preProcessItems = after.Concat(before);
-                    var items = preProcessItems.Select(y => y.Model).ToList<RecentCellViewModel>();
+                    var items = preProcessItems.Select(y => y.Model).ToList();
                     await App.CurrentAsMasterDetailPage.Detail.Navigation.PushAsync(new CarouselItemsPage(items, x));
                     // Cleared after navigation, so tapping the same item again counts as a change
                     // and opens the viewer again.

@@ -50,9 +50,7 @@ namespace ZenleTia.Mobile.Services
 
             // Cached values may be emitted first; a fresh fetch runs only when the cached entry is
             // older than the expiration, five minutes by default.
-            var observable = CacheService.BlobCache.GetAndFetchLatest(cacheKey, func, dateOffset => (DateTimeOffset.Now - dateOffset) > (expiration ?? DefaultTimeSpan));
-
-            return observable;
+            return CacheService.BlobCache.GetAndFetchLatest(cacheKey, func, dateOffset => (DateTimeOffset.Now - dateOffset) > (expiration ?? DefaultTimeSpan));
         }
 
         protected async Task<T> ManagedCall<T>(string key, Func<Task<T>> func, TimeSpan? expiration = null)

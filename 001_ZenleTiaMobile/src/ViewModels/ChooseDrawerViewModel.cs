@@ -11,8 +11,6 @@ using ReactiveUI;
 using ZenleTia.Mobile.Helpers;
 using ZenleTia.Mobile.Services;
 using ZenleTia.To.Models.Response;
-using DateTime = System.DateTime;
-using Guid = System.Guid;
 using Path = System.IO.Path;
 using Unit = System.Reactive.Unit;
 
@@ -135,7 +133,7 @@ namespace ZenleTia.Mobile.ViewModels
             Done = ReactiveCommand.CreateFromTask(async x =>
             {
                 RecentDrawer = _recentDrawerCached;
-                return await Task.FromResult(true);
+                return true;
             });
 
             Done.ThrownExceptions.Subscribe(ex =>
@@ -194,7 +192,7 @@ namespace ZenleTia.Mobile.ViewModels
                     Path.GetExtension(_filePath))
                 .ToLower();
 
-            var uploadTaskView = new UploadTaskView
+            return new UploadTaskView
             {
                 Id = Guid.NewGuid().ToString(),
                 DrawerId = drawer.Id,
@@ -205,8 +203,6 @@ namespace ZenleTia.Mobile.ViewModels
                 Name = randomFileName,
                 DrawerName = drawer.Name,
             };
-
-            return uploadTaskView;
         }
 
         private static void RefreshSearch_ExceptionHandler(Exception ex)

@@ -144,16 +144,8 @@ namespace ZenleTia.Mobile.ViewModels
                     // Each factory call returns a fresh MemoryStream over the cached bytes. Both
                     // sources, and every reload, can then read independently without sharing one
                     // consumed stream.
-                    ImageSource = Xamarin.Forms.ImageSource.FromStream(() =>
-                    {
-                        var memoryStreamTwo = new System.IO.MemoryStream(_tempByteArray);
-                        return memoryStreamTwo;
-                    });
-                    FullImageSource = Xamarin.Forms.ImageSource.FromStream(() =>
-                    {
-                        var memoryStreamTwo = new System.IO.MemoryStream(_tempByteArray);
-                        return memoryStreamTwo;
-                    });
+                    ImageSource = Xamarin.Forms.ImageSource.FromStream(() => new System.IO.MemoryStream(_tempByteArray));
+                    FullImageSource = Xamarin.Forms.ImageSource.FromStream(() => new System.IO.MemoryStream(_tempByteArray));
                 }
             }
         }
@@ -237,7 +229,7 @@ namespace ZenleTia.Mobile.ViewModels
                 return false;
             }
             var cellViewModel = obj as RecentCellViewModel;
-            if ((Object)cellViewModel == null)
+            if (cellViewModel == null)
                 return false;
             // Two cells with null Ids are equal.
             return Id == cellViewModel.Id;
@@ -245,7 +237,7 @@ namespace ZenleTia.Mobile.ViewModels
 
         public bool Equals(RecentCellViewModel p)
         {
-            if ((object)p == null)
+            if (p == null)
             {
                 return false;
             }
