@@ -178,8 +178,8 @@ namespace ZenleTia.Mobile.ViewModels
 				if (CrossMedia.Current.IsCameraAvailable && CrossMedia.Current.IsTakeVideoSupported)
 				{
 					// The current UTC tick count gives each capture a distinct file name.
-					var techTicks = DateTime.UtcNow.Ticks;
-					var filename = $"{techTicks}.mp4";
+					var ticks = DateTime.UtcNow.Ticks;
+					var filename = $"{ticks}.mp4";
 			
 					var media = await CrossMedia.Current.TakeVideoAsync (new StoreVideoOptions {
 						Directory = App.StorageFolder,
@@ -219,8 +219,8 @@ namespace ZenleTia.Mobile.ViewModels
 				await CrossMedia.Current.Initialize ();
 				if (CrossMedia.Current.IsCameraAvailable && CrossMedia.Current.IsTakePhotoSupported)
 				{
-					var techTicks = DateTime.UtcNow.Ticks;
-					var filename = $"{techTicks}.png";
+					var ticks = DateTime.UtcNow.Ticks;
+					var filename = $"{ticks}.png";
 
 					var media = await CrossMedia.Current.TakePhotoAsync (new StoreCameraMediaOptions {
 						Directory = App.StorageFolder,
